@@ -1,0 +1,8 @@
+namespace Happy.Application.Query
+{
+    public enum SorterDirection
+    {
+        ASC,
+        DESC
+    }
+}

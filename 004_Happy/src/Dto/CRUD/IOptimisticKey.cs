@@ -1,0 +1,7 @@
+namespace Happy.Dto
+{
+    public interface IOptimisticKey
+    {
+        byte[] OptimisticKey { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Happy.Domain
+{
+    public interface IEntity<TId>
+    {
+        TId Id { get; }
+    }
+}

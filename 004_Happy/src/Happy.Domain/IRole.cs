@@ -1,0 +1,7 @@
+namespace Happy.Domain
+{
+    public interface IRole<TAggregate, TId> where TAggregate : IAggregateRoot<TId>
+    {
+        void SetActor(TAggregate actor);
+    }
+}

@@ -1,0 +1,9 @@
+using System.Linq;
+
+namespace Happy.Domain
+{
+    public interface ISupportQueryable<T>
+    {
+        IQueryable<T> Queryable();
+    }
+}

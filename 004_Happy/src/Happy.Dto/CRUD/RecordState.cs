@@ -1,0 +1,9 @@
+namespace Happy.Dto
+{
+    public enum RecordState
+    {
+        Added,
+        Modified,
+        Deleted
+    }
+}

@@ -1,0 +1,7 @@
+namespace Happy.Primitive
+{
+    public interface IOrder
+    {
+        int Order { get; set; }
+    }
+}

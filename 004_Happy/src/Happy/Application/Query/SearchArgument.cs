@@ -1,0 +1,9 @@
+namespace Happy.Application.Query
+{
+    public sealed class SearchArgument
+    {
+        public string Property { get; set; }
+
+        public DataValue Value { get; set; }
+    }
+}

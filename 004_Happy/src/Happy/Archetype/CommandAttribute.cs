@@ -1,0 +1,11 @@
+using System;
+
+namespace Happy.Archetype
+{
+    /// <summary>
+    /// 命令
+    /// </summary>
+    public sealed class CommandAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Happy.Archetype
+{
+    /// <summary>
+    /// 命令处理器
+    /// </summary>
+    public sealed class CommandHandlerAttribute : Attribute
+    {
+    }
+}

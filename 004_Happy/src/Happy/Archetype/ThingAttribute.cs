@@ -1,0 +1,11 @@
+using System;
+
+namespace Happy.Archetype
+{
+    /// <summary>
+    /// 物件
+    /// </summary>
+    public sealed class ThingAttribute : Attribute
+    {
+    }
+}

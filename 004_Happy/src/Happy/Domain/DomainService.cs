@@ -1,0 +1,8 @@
+using Happy.Primitive;
+
+namespace Happy.Domain
+{
+    public abstract class DomainService : ServiceBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Happy.Query.Filters
+{
+    public enum OperandType
+    {
+        Constant,
+        Property,
+        Parameter
+    }
+}

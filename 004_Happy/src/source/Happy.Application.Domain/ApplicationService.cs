@@ -1,0 +1,9 @@
+using Happy.Primitive;
+
+namespace Happy.Application.Domain
+{
+    public abstract class ApplicationService : ServiceBase
+    {
+        protected ApplicationService() { }
+    }
+}

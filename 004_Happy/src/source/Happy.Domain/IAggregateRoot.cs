@@ -1,0 +1,7 @@
+namespace Happy.Domain
+{
+    public interface IAggregateRoot<TId> : IEntity<TId>
+    {
+        void CheckConcurrent(byte[] optimisticKey);
+    }
+}

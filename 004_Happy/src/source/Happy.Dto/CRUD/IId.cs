@@ -1,0 +1,7 @@
+namespace Happy.Dto
+{
+    public interface IId<TId>
+    {
+        TId Id { get; set; }
+    }
+}

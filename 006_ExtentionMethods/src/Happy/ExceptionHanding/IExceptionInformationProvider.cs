@@ -1,0 +1,9 @@
+using System;
+
+namespace Happy.ExceptionHanding
+{
+  public interface IExceptionInformationProvider
+  {
+    object CreateInformation( Exception exception );
+  }
+}

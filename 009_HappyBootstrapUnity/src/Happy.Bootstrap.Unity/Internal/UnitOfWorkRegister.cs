@@ -1,0 +1,44 @@
+using System;
+using System.Web;
+using Happy.Unity;
+using Microsoft.Practices.Unity;
+
+namespace Happy.Bootstrap.Unity.Internal
+{
+    /// <summary>
+    /// 规则寄存器（UnitOfWork注册）
+    /// </summary>
+    internal class UnitOfWorkRegister : IConventionRegister
+    {
+        #region IConventionRegister接口成员实现
+
+        /// <summary>
+        /// 注册
+        /// </summary>
+        /// <param name="container">容器</param>
+        /// <param name="serviceType">Type</param>
+        /// <returns>如果注册成功则为true</returns>
+        public bool Register(IUnityContainer container, Type serviceType)
+        {
+            if (serviceType.Name.EndsWith("UnitOfWork"))
+            {
+                if (HttpContext.Current == null)
+                {
+                    container.RegisterTypeForAllInterface(serviceType,
+                        () => new PerThreadLifetimeManager());
+                }
+                else
+                {
+                    container.RegisterTypeForAllInterface(serviceType,
+                        () => new PerRequestLifetimeManager());
+                }
+
+                return true;
+            }
+
+            return false;
+        }
+
+        #endregion
+    }
+}

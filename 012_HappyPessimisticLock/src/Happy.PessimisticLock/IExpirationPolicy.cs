@@ -1,0 +1,9 @@
+using System;
+
+namespace Happy.PessimisticLock
+{
+    public interface IExpirationPolicy
+    {
+        Boolean IsExpired();
+    }
+}
