@@ -1,5 +1,5 @@
 using Happy.ExtentionMethods;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Practices.Unity;
 
 namespace Happy.Bootstrap.Unity

@@ -69,6 +69,20 @@ namespace Happy.Domain.EntityFramework
         }
 
         /// <summary>
+        /// 合并聚合根：已加载的同Id聚合根取其值，否则保存它
+        /// </summary>
+        /// <param name="item"> 被合并的聚合根 </param>
+        public void Merge(TAggregateRoot item)
+        {
+            Check.MustNotNull(item, "item");
+            var existing = Load(item.Id);
+            if (existing == null)
+                Save(item);
+            else
+                _unitOfWork.Entry(existing).CurrentValues.SetValues(item);
+        }
+
+        /// <summary>
         /// 分离聚合根
         /// </summary>
         /// <param name="item"> 被分离的聚合根 </param>

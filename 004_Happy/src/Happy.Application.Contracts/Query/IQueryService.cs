@@ -1,4 +1,3 @@
-using Happy.Dto.Result;
 using Happy.Query;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using Happy.Application.Query;
 using Happy.Dto.CommonModel.TreeLike;
-using Happy.Dto.Result;
 using System.Collections.Generic;
 
 namespace Happy.Application.Query.CommonModel.TreeLike

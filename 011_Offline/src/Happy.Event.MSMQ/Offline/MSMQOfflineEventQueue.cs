@@ -30,7 +30,7 @@ namespace Happy.Event.MSMQ
             {
                 transaction.Begin();
                 var message = new Message(offlineEvent, GetXmlMessageFormatter());
-                _queue.Send(message);
+                _queue.Send(message, transaction);
                 transaction.Commit();
             }
         }
@@ -52,7 +52,7 @@ namespace Happy.Event.MSMQ
             {
                 return new MessageQueue(qn);
             }
-            return MessageQueue.Create(qn);
+            return MessageQueue.Create(qn, true);
         }
 
         private static XmlMessageFormatter GetXmlMessageFormatter()

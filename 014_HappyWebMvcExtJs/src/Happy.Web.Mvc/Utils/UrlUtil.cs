@@ -1,0 +1,22 @@
+using System;
+using System.Web;
+using Happy.ExtentionMethods;
+
+namespace Happy.Web.Mvc.Utils
+{
+    /// <summary>
+    /// URL工具
+    /// </summary>
+    public static class UrlUtil
+    {
+        /// <summary>
+        /// Web应用目录下已保存文件的站点相对URL
+        /// </summary>
+        public static string GetRelativeUrl(string savedFileName)
+        {
+            Check.MustNotNullAndNotWhiteSpace(savedFileName, "savedFileName");
+            var relativePath = savedFileName.Substring(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\').Length);
+            return (HttpRuntime.AppDomainAppVirtualPath ?? "/").TrimEnd('/') + relativePath.Replace('\\', '/');
+        }
+    }
+}
