@@ -25,7 +25,7 @@ namespace Happy.Application.Query
                        {
                            return new Operand(
                                  OperandType.Constant,
-                                 x.Value);
+                                 x.Value is string[] ? ((string[])x.Value)[0] : x.Value); // 表单字段绑定到object时为string[]
                        }).ToArray();
         }
     }

@@ -1,0 +1,1 @@
+<%@ Application Language="C#" Inherits="Happy.Navigation.Web.Global" %>
