@@ -1,5 +1,4 @@
 using System;
-using System.Web;
 using Happy.ExtentionMethods;
 
 namespace Happy.Web.Mvc.Utils
@@ -10,13 +9,13 @@ namespace Happy.Web.Mvc.Utils
     public static class UrlUtil
     {
         /// <summary>
-        /// Web应用目录下已保存文件的站点相对URL
+        /// Web应用目录下已保存文件的站点相对URL（Web应用在站点根上）
         /// </summary>
         public static string GetRelativeUrl(string savedFileName)
         {
             Check.MustNotNullAndNotWhiteSpace(savedFileName, "savedFileName");
             var relativePath = savedFileName.Substring(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\').Length);
-            return (HttpRuntime.AppDomainAppVirtualPath ?? "/").TrimEnd('/') + relativePath.Replace('\\', '/');
+            return relativePath.Replace('\\', '/');
         }
     }
 }
