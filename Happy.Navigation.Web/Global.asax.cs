@@ -4,6 +4,8 @@ using System.Web.Routing;
 using Happy.Bootstrap;
 using Happy.Bootstrap.AutoMapper;
 using Happy.Bootstrap.Unity;
+using Happy.Domain;
+using Happy.ExceptionHanding;
 using Happy.Navigation.Application.Menus;
 
 namespace Happy.Navigation.Web
@@ -16,6 +18,8 @@ namespace Happy.Navigation.Web
         protected void Application_Start()
         {
             Bootstrap();
+            FriendlyExceptionRegistry.Register<OptimisticConcurrencyException>();
+            FriendlyExceptionRegistry.Register<DomainException>();
             RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}", new { id = UrlParameter.Optional });
         }
 

@@ -36,6 +36,8 @@ namespace Happy.Tests
             aggregate.CheckConcurrent(new byte[] { 1, 2 });
             Assert.Throws<OptimisticConcurrencyException>(() => aggregate.CheckConcurrent(new byte[] { 1, 3 }));
             Assert.Throws<ArgumentException>(() => aggregate.CheckConcurrent(new byte[0]));
+            Assert.Throws<OptimisticConcurrencyException>(() => new Aggregate(new byte[] { 1, 23 }).CheckConcurrent(new byte[] { 12, 3 }));
+            Assert.Throws<OptimisticConcurrencyException>(() => new Aggregate(null).CheckConcurrent(new byte[] { 1 }));
         }
 
         private sealed class RecordingInterceptor : Interceptor<NavigationUnitOfWork>

@@ -75,9 +75,9 @@ namespace Happy.Tests
             var provided = ExceptionInformationProviderRegistry.CreateInformation(new ProvidedException());
             var friendly = ExceptionInformationProviderRegistry.CreateInformation(new FriendlyException());
 
-            Assert.Equal(new object[] { false, "InvalidOperationException", "plain" }, new[] { plain["success"], plain["exception"], plain["message"] });
+            Assert.Equal(new object[] { false, "操作失败，请稍后重试。" }, new[] { plain["success"], plain["exception"] });
             Assert.Equal(new object[] { false, 42, "replaced provided" }, new[] { provided["success"], provided["code"], provided["message"] });
-            Assert.Equal("操作失败，请稍后重试。", friendly["exception"]);
+            Assert.Equal(new object[] { false, "FriendlyException", "friendly" }, new[] { friendly["success"], friendly["exception"], friendly["message"] });
             Assert.False(FriendlyExceptionRegistry.IsFriendly(typeof(InvalidOperationException)));
         }
     }

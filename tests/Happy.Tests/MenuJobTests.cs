@@ -70,6 +70,10 @@ namespace Happy.Tests
             Assert.Equal(d.NodePath + "/" + b.Id + "/" + c.Id, Load(c.Id).NodePath);
             Assert.Equal(a.NodePath, Load(a.Id).NodePath);
 
+            Assert.Throws<DomainException>(() => Menu(x => x.Update(new MenuView { Id = d.Id, ParentId = c.Id, OptimisticKey = d.OptimisticKey, Title = "D" })));
+            Assert.Throws<DomainException>(() => Menu(x => x.Update(new MenuView { Id = d.Id, ParentId = d.Id, OptimisticKey = d.OptimisticKey, Title = "D" })));
+            Assert.Equal(d.NodePath, Load(d.Id).NodePath);
+
             var moved = Load(b.Id);
             Menu(x => x.Update(new MenuView { Id = b.Id, ParentId = null, OptimisticKey = moved.OptimisticKey, Title = "B" }));
             Assert.Null(Load(b.Id).ParentId);

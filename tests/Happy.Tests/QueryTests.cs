@@ -64,18 +64,29 @@ namespace Happy.Tests
         {
             protected override FilterDefinition FilterDefinition
             {
-                get { return new FilterDefinition(new Filter(Connector.Empty, "Title", Operator.NotEqual, new Operand(OperandType.Parameter, "title"))); }
+                get
+                {
+                    return new FilterDefinition(new FilterGroup(Connector.Empty,
+                        new Filter(Connector.Empty, "Title", Operator.NotEqual, new Operand(OperandType.Parameter, "title")),
+                        new Filter(Connector.And, "ParentId", Operator.Equal, new Operand(OperandType.Parameter, "parent"))));
+                }
             }
         }
 
         [Fact]
         public void QueryRequest_CombinesGroupFilterDefinitionArgumentsAndSorters()
         {
+            var parent = Create("P", 0);
             foreach (var i in new[] { 1, 2, 3, 4 })
-                Create("M" + i, i);
+                Create("M" + i, i, parent);
+            Create("M5", 5);
             var request = new QueryRequest
             {
-                Arguments = new[] { new SearchArgument { Property = "title", Value = new DataValue { DataType = DataType.String, Value = "M3" } } },
+                Arguments = new[]
+                {
+                    new SearchArgument { Property = "title", Value = new DataValue { DataType = DataType.String, Value = "M3" } },
+                    new SearchArgument { Property = "parent", Value = new DataValue { DataType = DataType.Guid, Value = parent.Id.ToString() } }
+                },
                 Group = new DynamicFilterGroup
                 {
                     Filters = new[] { new DynamicFilter { Property = "[Order]", Operator = Operator.GreaterThan, Values = new[] { new DataValue { Value = new[] { "1" } } } } }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Happy.ExtentionMethods;
 
 namespace Happy.Domain
@@ -18,7 +19,7 @@ namespace Happy.Domain
         public void CheckConcurrent(byte[] optimisticKey)
         {
             Check.MustNotEmpty(optimisticKey, "optimisticKey");
-            if (string.Join(string.Empty, optimisticKey) != string.Join(string.Empty, this.OptimisticKey))
+            if (this.OptimisticKey == null || !optimisticKey.SequenceEqual(this.OptimisticKey))
                 throw new OptimisticConcurrencyException();
         }
     }

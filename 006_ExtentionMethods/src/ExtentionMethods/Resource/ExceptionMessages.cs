@@ -64,7 +64,7 @@ namespace Happy.ExceptionHanding
                 foreach (var x in extend)
                     information[x.Key] = x.Value;
             }
-            else if (FriendlyExceptionRegistry.IsFriendly(exception.GetType()))
+            else if (!FriendlyExceptionRegistry.IsFriendly(exception.GetType()))
             {
                 information["exception"] = ExceptionHanding.Resource.Messages.Msg_DefaultExceptionMessage;
             }

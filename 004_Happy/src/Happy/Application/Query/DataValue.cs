@@ -10,6 +10,8 @@ namespace Happy.Application.Query
 
         internal object ToConvertedValue()
         {
+            if (this.DataType == DataType.Guid)
+                return new Guid(this.Value.ToString());
             return Convert.ChangeType(this.Value, this.DataType.ToPrimitiveType());
         }
     }

@@ -32,6 +32,9 @@ namespace Happy.Domain.CommonModel.TreeLike
             if (node.ParentId.Equals(parent.Id))
                 return;
 
+            if ((parent.NodePath + TreeNodeConstant.NodePathSeparator).StartsWith(node.NodePath + TreeNodeConstant.NodePathSeparator, StringComparison.Ordinal))
+                throw new DomainException("A node cannot be moved under itself or one of its descendants.");
+
             string oldNodePath = node.NodePath;
 
             node.MoveTo(parent);
