@@ -7,7 +7,7 @@ port=${PORT:-8080}
 run=$(mktemp -d)
 mkdir -p "$web/App_Data" "$run/temp"
 chmod 1777 "$run/temp"
-[ -f "$web/App_Data/Navigation.db" ] || sqlite3 "$web/App_Data/Navigation.db" < "$web/../007_Menus/src/Navigation/Menus.sql"
+[ -f "$web/App_Data/Navigation.db" ] || sqlite3 "$web/App_Data/Navigation.db" < "$web/../Happy.Navigation/Menus.sql"
 sed "s|8080|$port|; s|@WEB@|$web|" "$web/nginx.conf" > "$run/nginx.conf"
 
 TMPDIR=$run fastcgi-mono-server4 /applications=/:"$web" /socket=tcp:127.0.0.1:9000 &
