@@ -19,7 +19,7 @@ namespace Happy.PessimisticLock
             owner.MustNotNullAndNotWhiteSpace("owner");
             expirationPolicy.MustNotNull("expirationPolicy");
 
-            var item = LockItem.Crete(entity, key, owner, expirationPolicy);
+            var item = LockItem.Create(entity, key, owner, expirationPolicy);
 
             lock (_items)
             {

@@ -1,7 +1,6 @@
 using System.Messaging;
 using Happy.Event.Offline;
 using Happy.ExtentionMethods;
-using MessageQueue = System.Messaging.MessageQueue;
 
 namespace Happy.Event.MSMQ
 {

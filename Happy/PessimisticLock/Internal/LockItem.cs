@@ -16,7 +16,7 @@ namespace Happy.PessimisticLock.Internal
             get { return CreateIdentifier(Entity, Key); }
         }
 
-        public static LockItem Crete(string entity, string key, string owner, IExpirationPolicy expirationPolicy)
+        public static LockItem Create(string entity, string key, string owner, IExpirationPolicy expirationPolicy)
         {
             return new LockItem {Entity = entity, Key = key, Owner = owner, ExpirationPolicy = expirationPolicy};
         }

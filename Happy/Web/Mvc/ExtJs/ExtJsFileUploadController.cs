@@ -18,7 +18,7 @@ namespace Happy.Web.Mvc.ExtJs
 
 		private static readonly string _ExtJs_Upload_Image_Extension_Reg_Setting_Name = "ExtJs_Upload_Image_Extension_Reg";
 		// http://stackoverflow.com/questions/5038465/regex-to-validate-images-jpg-bmp-png-and-tiff
-		private static readonly string _ExtJs_Upload_Image_Extension_Reg_Url_Default_Value = 
+		private static readonly string _ExtJs_Upload_Image_Extension_Reg_Default_Value = 
 			"\\.(jpeg|jpg|gif|png|bmp)$";
 		#endregion
 
@@ -38,7 +38,7 @@ namespace Happy.Web.Mvc.ExtJs
 			
 			fileUploader.AllowedFileExtensionReg =
 				ConfigurationManager.AppSettings[_ExtJs_Upload_Image_Extension_Reg_Setting_Name]
-				?? _ExtJs_Upload_Image_Extension_Reg_Url_Default_Value;
+				?? _ExtJs_Upload_Image_Extension_Reg_Default_Value;
 
 			return Upload(fileUploader);
 		}
@@ -55,9 +55,7 @@ namespace Happy.Web.Mvc.ExtJs
 
 			ISavedFileNameProvider savedFileNameProvider = new GuidSavedFileNameProvider(basicDirectory + "/" + childDirectory);
 
-			var fileUploader = new FileUploader(savedFileNameProvider);
-
-			return fileUploader;
+			return new FileUploader(savedFileNameProvider);
 		}
 
 		private static bool IsChildDirectoryWithinBase(string childDirectory)
